@@ -106,7 +106,7 @@ public class Arrow : MonoBehaviour
         Invoke("SetUpCanBeHitMySefl", 0.5f);
 
         _CharacterOwner = _from;
-        if (_from.DATA.eKindOfCharacter != TheEnumManager.CHARACTER_TYPE.main_character)
+        if (_from.DATA.eKindOfCharacter != TheEnumManager.KIND_OF_CHARACTER.character)
         {
             fTimeBezier = 0f;
             SetPhysicArrow(false);
@@ -233,7 +233,7 @@ public class Arrow : MonoBehaviour
                 if (_hitArrow.eKindOfArrow == TheEnumManager.KIND_OF_ARROW.arrow)
                 {
                     // if the hit arrow is from main character
-                    if(_hitArrow._CharacterOwner.DATA.eKindOfCharacter == TheEnumManager.CHARACTER_TYPE.main_character)
+                    if(_hitArrow._CharacterOwner.DATA.eKindOfCharacter == TheEnumManager.KIND_OF_CHARACTER.character)
                         MainCode_Gameplay.Instance.SetScore(TheEnumManager.SCORE.hit_weapon);
 
                     _hitArrow.Destroy();
@@ -273,7 +273,7 @@ public class Arrow : MonoBehaviour
 
                     TheSoundManager.Instance.PlaySound(TheSoundManager.SOUND.sfx_weapon_hit_weapon);
 
-                    if (_CharacterOwner.DATA.eKindOfCharacter == TheEnumManager.CHARACTER_TYPE.main_character && _hitArrow._CharacterOwner.DATA.eKindOfCharacter != TheEnumManager.CHARACTER_TYPE.main_character)
+                    if (_CharacterOwner.DATA.eKindOfCharacter == TheEnumManager.KIND_OF_CHARACTER.character && _hitArrow._CharacterOwner.DATA.eKindOfCharacter != TheEnumManager.KIND_OF_CHARACTER.character)
                         MainCode_Gameplay.Instance.SetScore(TheEnumManager.SCORE.hit_weapon);
                     break;
                 case TheEnumManager.COLLIDER.is_enemy_ground:
@@ -287,7 +287,7 @@ public class Arrow : MonoBehaviour
                     break;
                 case TheEnumManager.COLLIDER.is_player_shield:
                     // if not its owner neither main character can be hit alone
-                    if (_CharacterOwner.DATA.eKindOfCharacter == TheEnumManager.CHARACTER_TYPE.main_character && (_CharacterOwner != Character.Instance || !bCanBeHitMysefl))
+                    if (_CharacterOwner.DATA.eKindOfCharacter == TheEnumManager.KIND_OF_CHARACTER.character && (_CharacterOwner != Character.Instance || !bCanBeHitMysefl))
                         break;
 
                     #region Physic
@@ -347,7 +347,7 @@ public class Arrow : MonoBehaviour
                     objEffectBlood.transform.localPosition = Vector3.zero;
                     objEffectBlood.SetActive(true);
                     // Blood Rotation
-                    if (_hitBodyCompoment.m_CharacterOwer.DATA.eKindOfCharacter == TheEnumManager.CHARACTER_TYPE.main_character)
+                    if (_hitBodyCompoment.m_CharacterOwer.DATA.eKindOfCharacter == TheEnumManager.KIND_OF_CHARACTER.character)
                         vBloodAngle.y = -90f;
                     else
                         vBloodAngle.y = 90f;
@@ -393,7 +393,7 @@ public class Arrow : MonoBehaviour
     public void Destroy()
     {
         TheEventManager.PostEvent_OnDestroyArrow(this);
-        if (_CharacterOwner.DATA.eKindOfCharacter == TheEnumManager.CHARACTER_TYPE.main_character || eKindOfArrow == TheEnumManager.KIND_OF_ARROW.fireball)
+        if (_CharacterOwner.DATA.eKindOfCharacter == TheEnumManager.KIND_OF_CHARACTER.character || eKindOfArrow == TheEnumManager.KIND_OF_ARROW.fireball)
         {
             _thisTran.position = vHidingPos;
             _thisGameobject.SetActive(false);

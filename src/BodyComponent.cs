@@ -30,7 +30,7 @@ public class BodyComponent : MonoBehaviour {
         if (!IsHead)
             return;
 
-        if (m_CharacterOwer.DATA.eKindOfCharacter == TheEnumManager.CHARACTER_TYPE.main_character)
+        if (m_CharacterOwer.DATA.eKindOfCharacter == TheEnumManager.KIND_OF_CHARACTER.character)
             _thisRigi2D.AddForce(new Vector2(-1f, 1f) * Random.Range(15f, 30f), ForceMode2D.Impulse);
         else
             _thisRigi2D.AddForce(Vector2.one * Random.Range(15f, 30f), ForceMode2D.Impulse);

@@ -85,7 +85,7 @@ public class MainCode_Menu : MonoBehaviour
         // runs before Start.
         TheEventManager.PostGameEvent_OnUpdateInfo();
 
-        if (TheDataManager.Instance.eMode == TheDataManager.GAME_MODE.Release)
+        if (TheDataManager.Instance.eMode == TheDataManager.MODE.Release)
         {
             objTextTest.SetActive(false);
         }

@@ -28,7 +28,7 @@ public class ShopTrackIap : MonoBehaviour
         if (m_IapData.iSellOff == 0) txtSellOff.text = "";
         else txtSellOff.text = "+" +m_IapData.iSellOff+"%";
 
-        if (eIapPack == TheEnumManager.IAP_PACKAGE.tanker_video2)
+        if (eIapPack == TheEnumManager.IAP_PACKAGE.pack_FreeCoin)
         {
             txtPrice.text = "观看视频";
         }
