@@ -233,7 +233,7 @@ namespace UnityEngine
         }
 
         /// <summary>Runs engine-called code; an exception is logged and kept, and the loop goes on, as in Unity.</summary>
-        internal static void Guard(Action action)
+        public static void Guard(Action action)
         {
             try { action(); }
             catch (Exception e)
