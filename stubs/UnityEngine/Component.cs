@@ -18,7 +18,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
-        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
         public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
@@ -56,8 +55,6 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) { Host.AddTimer(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.AddTimer(this, methodName, time, repeatRate); }
         public void CancelInvoke() { Host.timers.RemoveAll(t => t.owner == this); }
-        public void CancelInvoke(string methodName) { Host.timers.RemoveAll(t => t.owner == this && t.method == methodName); }
-        public bool IsInvoking(string methodName) { return Host.timers.Exists(t => t.owner == this && t.method == methodName); }
 
         public Coroutine StartCoroutine(string methodName)
         {
@@ -77,8 +74,6 @@ namespace UnityEngine
             c.Step();
             return c;
         }
-
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 
         public void StopAllCoroutines()
         {

@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop, mute;
-        public float volume = 1f;
         [NonSerialized] private bool playing;
 
         public bool isPlaying { get { return playing; } }
@@ -22,8 +21,6 @@ namespace UnityEngine
             playing = true;
             if (!mute) Host.Write("music: " + (clip == null ? "none" : clip.name) + (loop ? " (loop)" : ""));
         }
-
-        public void Stop() { playing = false; }
 
         public void PlayOneShot(AudioClip clip)
         {
@@ -66,11 +63,6 @@ namespace UnityEngine
             foreach (ParticleSystem p in Systems(withChildren)) p.startTime = Time.time;
         }
 
-        public void Stop(bool withChildren = true)
-        {
-            foreach (ParticleSystem p in Systems(withChildren)) p.startTime = float.NegativeInfinity;
-        }
-
         public bool IsAlive(bool withChildren = true)
         {
             foreach (ParticleSystem p in Systems(withChildren)) if (p.isPlaying) return true;
@@ -90,8 +82,6 @@ namespace UnityEngine
         [NonSerialized] private Dictionary<string, float> floats;
 
         public void Play(string stateName) { Host.Write("animation: " + stateName); }
-        public void SetTrigger(string name) { Host.Write("animation trigger: " + name); }
-        public void SetBool(string name, bool value) { SetFloat(name, value ? 1f : 0f); }
 
         public void SetFloat(string name, float value)
         {
@@ -119,7 +109,6 @@ namespace UnityEngine
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
-        public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
     }
 
     public class Canvas : Behaviour
@@ -135,7 +124,6 @@ namespace UnityEngine
         public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
         public Vector2 velocity;
         public float mass = 1f;
-        public float gravityScale = 1f;
 
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {

@@ -35,12 +35,6 @@ namespace UnityEngine
             if (go != null) Host.kept.Add(go.transform.root.gameObject);
         }
 
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            T[] all = FindObjectsOfType<T>();
-            return all.Length > 0 ? all[0] : null;
-        }
-
         public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object
         {
             List<T> found = new List<T>();

@@ -6,21 +6,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
     public static class SceneManager
     {
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
-        static Scene active;
 
         public static void Register(string sceneName, Action build) { builders[sceneName] = build; }
 
         public static void LoadScene(string sceneName) { Host.pendingScene = sceneName; }
-
-        public static Scene GetActiveScene() { return active; }
 
         internal static void Build(string sceneName)
         {
@@ -30,11 +22,10 @@ namespace UnityEngine.SceneManagement
                 Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings");
                 return;
             }
-            active = new Scene { name = sceneName };
             Host.Write("scene: " + sceneName);
             Host.Guard(build);
         }
 
-        internal static void Reset() { builders.Clear(); active = new Scene(); }
+        internal static void Reset() { builders.Clear(); }
     }
 }
