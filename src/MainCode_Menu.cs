@@ -198,9 +198,12 @@ public class MainCode_Menu : MonoBehaviour
             hp += exHp;
 
             // Armor raises weapon damage by its percent and replaces the plain damage text: 30 at
-            // 25 gives 30 + 7 = 37.
-            int exDamage = (int)myWeapon.DAMAGE_FOR_CHARACTER + (int)(myWeapon.DAMAGE_FOR_CHARACTER * myArmor.iConfig_DamageExtral/100f);
-            txtPlayer_Damage.text = exDamage.ToString();
+            // 25 gives 30 + 7 = 37. Without a weapon the damage text stays "0".
+            if (myWeapon)
+            {
+                int exDamage = (int)myWeapon.DAMAGE_FOR_CHARACTER + (int)(myWeapon.DAMAGE_FOR_CHARACTER * myArmor.iConfig_DamageExtral/100f);
+                txtPlayer_Damage.text = exDamage.ToString();
+            }
         }
 
         

@@ -156,7 +156,7 @@ public class ShopTrackWeapon : MonoBehaviour
             txtPrice.text = WEAPON_DATA.PRICE.ToString();
         }
         // The lock clears only when the level exceeds LEVEL_UNLOCK. With LEVEL_UNLOCK 3, level 3
-        // still shows "LVL 3" and the lock.
+        // still shows the lock, and "LVL 3" shows only below level 3, where buChoose notes it.
         if (TheDataManager.Instance.THE_DATA_PLAYER.CURRENT_LEVEL_TO_UNLOCK_ITEM > WEAPON_DATA.LEVEL_UNLOCK)
         {
             // Alpha 0 hides the lock while keeping it in the layout.
@@ -166,7 +166,7 @@ public class ShopTrackWeapon : MonoBehaviour
         }
         else
         {
-            txtRequestLevel.text = "LVL " + WEAPON_DATA.LEVEL_UNLOCK;
+            txtRequestLevel.text = TheDataManager.Instance.THE_DATA_PLAYER.CURRENT_LEVEL_TO_UNLOCK_ITEM < WEAPON_DATA.LEVEL_UNLOCK ? "LVL " + WEAPON_DATA.LEVEL_UNLOCK : "";
             imaLock.color = Color.white;
             imaIcon.color = new Color(1, 1, 1, 0.4f);
         }

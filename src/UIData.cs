@@ -136,7 +136,7 @@ public class UIData : MonoBehaviour
     //概率算法
     public bool Probability(int id)
     {
-        if (UnityEngine.Random.Range(1, 101) < id)
+        if (UnityEngine.Random.Range(1, 101) <= id)
         {
             return true;
         }

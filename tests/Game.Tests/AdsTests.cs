@@ -95,15 +95,15 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ProbabilityIsTrueWhenARollOfOneToAHundredIsBelowIt()
+        public void ProbabilityIsTrueWhenARollOfOneToAHundredIsAtMostIt()
         {
             UnityEngine.Random.InitState(7);
             int half = 0;
             for (int i = 0; i < 1000; i++)
             {
-                Assert.True(Ads.Probability(101));
-                Assert.False(Ads.Probability(1));
-                if (Ads.Probability(51)) half++;
+                Assert.True(Ads.Probability(100));
+                Assert.False(Ads.Probability(0));
+                if (Ads.Probability(50)) half++;
             }
             Assert.InRange(half, 420, 580);
         }
