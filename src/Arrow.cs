@@ -34,7 +34,7 @@ public class Arrow : MonoBehaviour
         }
         set
         {
-            _thisTran.position = (Vector3)value;
+            _thisTran.position = value;
         }
     }
     #endregion
@@ -444,7 +444,7 @@ public class Arrow : MonoBehaviour
     {
         Invoke("ShowTrail", 0.05f);
 
-        TheEventManager.OnFireballExplosion += new TheEventManager.FireballEvent(HandleFireballExplosion);
+        TheEventManager.OnFireballExplosion += HandleFireballExplosion;
     }
 
     private void OnDisable()
@@ -452,7 +452,7 @@ public class Arrow : MonoBehaviour
         if(_thisTrailRenderder)
             _thisTrailRenderder.time = 0f;
 
-        TheEventManager.OnFireballExplosion -= new TheEventManager.FireballEvent(HandleFireballExplosion);
+        TheEventManager.OnFireballExplosion -= HandleFireballExplosion;
     }
     #endregion
 }

@@ -38,11 +38,11 @@ public class BodyComponent : MonoBehaviour {
 
     private void OnEnable()
     {
-        TheEventManager.OnCharacterDie += new TheEventManager.CharacterEvent(HandleCharacterDie);
+        TheEventManager.OnCharacterDie += HandleCharacterDie;
     }
 
     private void OnDisable()
     {
-        TheEventManager.OnCharacterDie -= new TheEventManager.CharacterEvent(HandleCharacterDie);
+        TheEventManager.OnCharacterDie -= HandleCharacterDie;
     }
 }

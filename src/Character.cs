@@ -322,7 +322,7 @@ public class Character : CharacterBase {
         {
             case TheEnumManager.SUPPORT.supper_arrow:
                 eStatusSpecical = STATUS_SPECICAL._5arrows;
-                _objEffectSuper = Instantiate(objEffectSuperSupport, _tranCenter.position, Quaternion.identity) as GameObject;
+                _objEffectSuper = Instantiate(objEffectSuperSupport, _tranCenter.position, Quaternion.identity);
                 Destroy(_objEffectSuper, TheWeaponManager.Instance.GetSupport(TheEnumManager.SUPPORT.supper_arrow)._supportData.fProccessTime);
                 Invoke("ResetSupportArrow", TheWeaponManager.Instance.GetSupport(TheEnumManager.SUPPORT.supper_arrow)._supportData.fProccessTime);
 
@@ -334,7 +334,7 @@ public class Character : CharacterBase {
 
                 TheEventManager.PostGameEvent_OnUpdatePlayerHealth();
 
-                _objEffectMoreBlood = Instantiate(objEffectMoreBlood, _tranCenter.position, Quaternion.identity) as GameObject;
+                _objEffectMoreBlood = Instantiate(objEffectMoreBlood, _tranCenter.position, Quaternion.identity);
                 Destroy(_objEffectMoreBlood, 5f);
                 break;
             case TheEnumManager.SUPPORT.shield:
@@ -361,14 +361,14 @@ public class Character : CharacterBase {
     public override void OnEnable()
     {
         base.OnEnable();
-        TheEventManager.OnPlayerShot += new TheEventManager.GameEvent( HandleOnPlayerShot);
+        TheEventManager.OnPlayerShot += HandleOnPlayerShot;
     }
 
     public override void OnDisable()
     {
         base.OnDisable();
         Instance = null;
-        TheEventManager.OnPlayerShot -= new TheEventManager.GameEvent( HandleOnPlayerShot);
+        TheEventManager.OnPlayerShot -= HandleOnPlayerShot;
     }
     #endregion
 }

@@ -122,7 +122,7 @@ public class ShopTrackHat : MonoBehaviour
 
     public void Setup(TheEnumManager.HAT _hat)
     {
-        if ((int)_hat == (int)TheEnumManager.HAT.none) return;
+        if (_hat == TheEnumManager.HAT.none) return;
         eHat = _hat;
         HAT_DATA = TheWeaponManager.Instance.GetHat(eHat);
         txtName.text = HAT_DATA.strName;

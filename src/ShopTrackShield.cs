@@ -119,7 +119,7 @@ public class ShopTrackShield : MonoBehaviour
     }
     public void Setup(TheEnumManager.SHIELD _shield)
     {
-        if ((int)_shield == (int)TheEnumManager.SHIELD.none) return;
+        if (_shield == TheEnumManager.SHIELD.none) return;
         eShield = _shield;
         SHIELD_DATA = TheWeaponManager.Instance.GetShield(_shield);
         txtName.text = SHIELD_DATA.strName;
