@@ -61,8 +61,7 @@ public class MainCode_Menu : MonoBehaviour
     {
         // Requires an object named "Main Camera" with a Camera in this scene; popups render
         // through it.
-        Camera demoryCamera = UnityEngine.GameObject.Find("Main Camera").GetComponent<Camera>();
-        TheUiManager.Instance.SetCameraForPopupCanvas(demoryCamera);
+        TheUiManager.Instance.SetCameraForPopupCanvas(GameObject.Find("Main Camera").GetComponent<Camera>());
 
         m_PanelManager.Init();
         m_OutfitPanel.Init();
@@ -183,8 +182,7 @@ public class MainCode_Menu : MonoBehaviour
             txtPlayer_Hat.text = myHat.iConfig_Headshot.ToString();
             // Hat bonus is a percent of base HP, truncated: 105 HP at 15 adds 15 (15.75
             // truncated).
-            int temp = (int)((hp) * (myHat.iConfig_HpExtral / 100f));
-            hp += temp;
+            hp += (int)(hp * (myHat.iConfig_HpExtral / 100f));
         }
         if (myArmor)
         {

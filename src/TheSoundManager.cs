@@ -193,8 +193,7 @@ public class TheSoundManager : MonoBehaviour {
 
 		for (int i = 0; i < iTotalSound; i++) {
 
-			SOUND_CONFIG _soundData;
-			_soundData = new SOUND_CONFIG ();
+			SOUND_CONFIG _soundData = new SOUND_CONFIG ();
 			_soundData.eSound = (SOUND)i;
 			_soundData.auAudioClip = Resources.Load<AudioClip> ("Sounds/" + _soundData.eSound.ToString ());
 

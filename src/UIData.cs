@@ -55,7 +55,6 @@ public class UIData : MonoBehaviour
     public void ShowAd()
     {
         Debug.Log("开始调用安卓");
-        int a = UnityEngine.Random.Range(1, 11);
         s_jo.CallStatic("showAdInGame");
         Debug.Log("显示广告0");
     }
