@@ -296,9 +296,9 @@ public class Character : CharacterBase {
 
         if (LIST_HINGE_JOINT != null)
         {
-            foreach (HingeJoint2D _hit in LIST_HINGE_JOINT)
+            foreach (HingeJoint2D _joint in LIST_HINGE_JOINT)
             {
-                _hit.enabled = true;
+                _joint.enabled = true;
             }
         }
 

@@ -113,9 +113,9 @@ public class TheEventManager{
 	#region FIREBALL EVENT
 
 	/// <summary>
-	/// Carries the exploding Fireball, even though the parameter is named _arrow.
+	/// Carries the exploding Fireball.
 	/// </summary>
-	public delegate void FireballEvent(Fireball _arrow);
+	public delegate void FireballEvent(Fireball _fireball);
 
 	public static event FireballEvent OnFireballExplosion;
 	public static void PostEvent_FireballExplosion(Fireball _fireball) { if (OnFireballExplosion != null) { OnFireballExplosion(_fireball); } }

@@ -90,11 +90,11 @@ public class UIData : MonoBehaviour
         }
         Debug.Log("显示广告4");
     }
-    public void SwitchPay(string b)
+    public void SwitchPay(string _value)
     {
         // Int32.Parse throws on a non-numeric string, leaving Switch unchanged.
-        Switch = Int32.Parse(b);
-        Debug.Log("==========java调用Unity+++++++++==call set ad switchUnity" + b);
+        Switch = Int32.Parse(_value);
+        Debug.Log("==========java调用Unity+++++++++==call set ad switchUnity" + _value);
     }
     public void UnityStar()
     {
@@ -133,9 +133,9 @@ public class UIData : MonoBehaviour
 
     }
     //概率算法
-    public bool Probability(int id)
+    public bool Probability(int _percent)
     {
-        if (UnityEngine.Random.Range(1, 101) <= id)
+        if (UnityEngine.Random.Range(1, 101) <= _percent)
         {
             return true;
         }
@@ -252,11 +252,11 @@ public class UIData : MonoBehaviour
     /// Only opens the note popup and sets its key, using the same 1 to 7 numbering as viewstate;
     /// granting happens in viewsuccess. Other values open the popup without setting a key.
     /// </summary>
-    public void IeVideoAdsSeccefull(int a)
+    public void IeVideoAdsSeccefull(int _viewstate)
     {
         TheUiManager.Instance.ShowPopup(TheUiManager.POP_UP.note);
 
-        switch (a)
+        switch (_viewstate)
         {
             case 1:
                 Note.SetNote("free_gem");
